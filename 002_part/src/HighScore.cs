@@ -20,6 +20,15 @@ public class HighScore : MonoBehaviour
     {
         try
         {
+            PlayerData data = LocalDatabase.LoadPlayerData();
+            data.raceTimes.Sort();
+            foreach (float time in data.raceTimes)
+            {
+                GameObject entry = Instantiate(entryPrefab, content);
+                entries.Add(entry);
+                entry.GetComponent<UserDetails>().username = data.username;
+                entry.GetComponentInChildren<Text>().text = data.username + "  " + Convert.FloatTimeToStringTime(time);
+            }
         }
         catch(Exception e)
         {

@@ -132,9 +132,9 @@ public class ItemDrop : MonoBehaviour
         image.enabled = false;
         if (isBad)
         {
-            // A red tap empties the boost and stops the rower.
+            // A red tap empties the boost and stops the rower, which follows the manager's speed.
             raceEventManager.boosterCount = 0;
-            rower.speed = 0;
+            raceEventManager.speed = 0;
             audioSource.PlayOneShot(wrong);
         }
         else

@@ -28,6 +28,8 @@ public class MainMenuCloud : MonoBehaviour
         rectTransform = GetComponent<RectTransform>();
         image = GetComponent<Image>();
         image.preserveAspect = true;
+        image.sprite = SetImage();
+        transform.position = new Vector2(getRandomX, transform.position.y);
         speed = Random.Range(2f, 6f);
         StartCoroutine(SetInMotion());
     }

@@ -252,7 +252,7 @@ public class RaceEventManager : MonoBehaviour
 
         var data = LocalDatabase.LoadPlayerData();
         data.numberOfRaces ++;
-        // Appended after every finish. StarterEvent paces the AI from the first three positive
+        // Appended after every finish. StarterEvent paces the AI from the three fastest positive
         // entries.
         data.raceTimes.Add(raceTime);
         LocalDatabase.SavePlayerData(data);

@@ -53,12 +53,13 @@ public class StarterEvent : MonoBehaviour
                 times.Add(f);
             }
         }
+        // Fastest first, so gold is the best time.
+        times.Sort();
 
         //Check the amount of times recorded
         if(times.Count >= 3)
         {
-            // Takes the first three saved times in save order, not the fastest. The oldest run
-            // sets gold.
+            // The three fastest saved times, the fastest setting gold.
             goldAI.Set(data.username + " (Gold)", times[0]);
             silverAI.Set(data.username + " (Silver)", times[1]);
             bronzeAI.Set(data.username + " (Bronze)", times[2]);
