@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the game through the player, with a save folder of its own, and reads
+/// what the game prints.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string save = Directory.CreateTempSubdirectory().FullName;
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected GameTest() => Console.SetOut(output);
+
+    protected void Launch(bool editor = false, params string[] packages) => Player.Launch(save, editor, packages);
+
+    /// <summary>Saves a player named Ana with these race times, as past races would have.</summary>
+    protected void Saved(params float[] times)
+    {
+        Application.persistentDataPath = save;
+        LocalDatabase.LoadPlayerData();
+        LocalDatabase.SavePlayerData(new PlayerData { username = "Ana", numberOfRaces = times.Length, raceTimes = times.ToList() });
+    }
+
+    /// <summary>Runs the player's commands and returns what they printed.</summary>
+    protected string Run(params string[] commands)
+    {
+        int from = output.GetStringBuilder().Length;
+        foreach (string command in commands) Player.Execute(command);
+        return output.ToString().Substring(from);
+    }
+
+    protected static T Get<T>(string name) => Player.Find(name).GetComponent<T>();
+
+    protected static string TextOf(string name) => Get<Text>(name).text;
+
+    protected static bool Active(string name) => Player.Find(name).activeInHierarchy;
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(save, true);
+    }
+}
