@@ -94,10 +94,11 @@ public static class Player
         Console.WriteLine("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name)));
     }
 
-    static void Show(GameObject target)
+    /// <summary>The object's state, then its direct children's.</summary>
+    static void Show(GameObject target, string indent = "")
     {
         Transform t = target.transform;
-        Console.WriteLine($"{target.name}: active {target.activeInHierarchy}, position {t.position}, rotation {t.localEulerAngles}, scale {t.localScale}");
+        Console.WriteLine($"{indent}{target.name}: active {target.activeInHierarchy}, position {t.position}, rotation {t.localEulerAngles}, scale {t.localScale}");
         foreach (Component c in target.GetComponents<Component>())
         {
             string state = c switch
@@ -113,8 +114,9 @@ public static class Player
                 Button b => "interactable " + b.interactable,
                 _ => null
             };
-            if (state != null) Console.WriteLine($"  {c.GetType().Name}: {state}");
+            if (state != null) Console.WriteLine($"{indent}  {c.GetType().Name}: {state}");
         }
+        if (indent == "") foreach (Transform child in t) Show(child.gameObject, "  ");
     }
 
     static string Describe(Sprite sprite) => sprite == null ? "none" : $"{sprite.name} {sprite.texture.width}x{sprite.texture.height}";

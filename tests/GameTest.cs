@@ -36,6 +36,27 @@ public abstract class GameTest : IDisposable
         return output.ToString().Substring(from);
     }
 
+    /// <summary>Opens the race from the menu and waits for GO (1.5 s, then 3 s of countdown).</summary>
+    protected void StartRace(params float[] savedTimes)
+    {
+        Saved(savedTimes);
+        Launch();
+        Run("click Race", "wait 4.5");
+    }
+
+    /// <summary>Rows as a player would: the front pad at the top of the gauge, the back pad at its bottom.</summary>
+    protected void Row(float seconds)
+    {
+        var gauge = Get<Slider>("StrengthGauge");
+        bool front = true;
+        for (int frame = 0; frame < seconds * 60; frame++)
+        {
+            bool tap = front ? gauge.value >= 0.95f : gauge.value <= 0.05f;
+            Run(!tap ? "wait 0.017" : front ? "click FrontPad" : "click BackPad");
+            if (tap) front = !front;
+        }
+    }
+
     protected static T Get<T>(string name) => Player.Find(name).GetComponent<T>();
 
     protected static string TextOf(string name) => Get<Text>(name).text;

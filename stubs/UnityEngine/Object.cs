@@ -137,7 +137,7 @@ namespace UnityEngine
     }
 
     /// <summary>position is the parent's position plus localPosition; rotation and scale don't carry down.</summary>
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         Transform _parent;
         internal List<Transform> children = new List<Transform>();
@@ -167,6 +167,9 @@ namespace UnityEngine
         public void Translate(Vector3 translation) => localPosition += translation;
 
         public void Rotate(Vector3 eulers) => localEulerAngles += eulers;
+
+        /// <summary>The direct children.</summary>
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     /// <summary>A UI object's transform, in screen pixels: rect is sizeDelta centred on the position.</summary>
