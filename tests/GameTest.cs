@@ -57,6 +57,14 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>Waits for a drop of that colour on the screen and taps it.</summary>
+    protected void TapDrop(bool yellow)
+    {
+        ItemDrop drop;
+        while ((drop = UnityEngine.Object.FindObjectsOfType<ItemDrop>().FirstOrDefault(d => d.isBad != yellow && d.transform.position.y < 1900)) == null) Run("wait 0.1");
+        Run("click " + drop.name);
+    }
+
     protected static T Get<T>(string name) => Player.Find(name).GetComponent<T>();
 
     protected static string TextOf(string name) => Get<Text>(name).text;

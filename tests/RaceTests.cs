@@ -99,14 +99,6 @@ public class RaceTests : GameTest
         Assert.Equal(stopped, boat.position.x);
     }
 
-    /// <summary>Waits for a drop of that colour on the screen and taps it.</summary>
-    void TapDrop(bool yellow)
-    {
-        ItemDrop drop;
-        while ((drop = Object.FindObjectsOfType<ItemDrop>().FirstOrDefault(d => d.isBad != yellow && d.transform.position.y < 1900)) == null) Run("wait 0.1");
-        Run("click " + drop.name);
-    }
-
     [Fact]
     public void AnAIRowerReachesTheLineAtItsTimeAndSlowsAfterIt()
     {
