@@ -75,8 +75,15 @@ public static class Player
         ?? throw new ArgumentException("no object named " + name);
 
     /// <summary>A tap: the pointer is put on the button, which runs its listeners when it is
-    /// interactable and active. The tap takes one frame.</summary>
-    static void Click(GameObject target) => PlayerLoop.Frame(() =>
+    /// interactable and active. The tap takes one frame, and a scene it loads shows after its first.</summary>
+    static void Click(GameObject target)
+    {
+        Scene before = SceneManager.GetActiveScene();
+        PlayerLoop.Frame(() => Tap(target));
+        if (!SceneManager.GetActiveScene().Equals(before)) PlayerLoop.Frame();
+    }
+
+    static void Tap(GameObject target)
     {
         Button button = target.GetComponent<Button>();
         if (button == null || !button.interactable || !target.activeInHierarchy) Console.WriteLine(target.name + " can't be tapped now");
@@ -85,7 +92,7 @@ public static class Player
             Input.mousePosition = target.transform.position;
             button.onClick.Invoke();
         }
-    });
+    }
 
     static void ShowScene()
     {

@@ -87,10 +87,10 @@ public class MenuPartsTests : GameTest
     {
         Saved(101.5f, 95.25f);
         Launch();
-        Run("click Profile", "wait 0.1");
+        Run("click Profile");
         Assert.Equal(("Ana", "2", "1:35.25"), (TextOf("Username"), TextOf("NumberOfRaces"), TextOf("BestTime")));
         Saved();
-        Run("click Exit", "click Profile", "wait 0.1");
+        Run("click Exit", "click Profile");
         Assert.Equal(("0", ""), (TextOf("NumberOfRaces"), TextOf("BestTime")));
     }
 
@@ -99,7 +99,7 @@ public class MenuPartsTests : GameTest
     {
         Saved(120, 95.5f, 101);
         Launch();
-        Run("click HighScore", "wait 0.1");
+        Run("click HighScore");
         var entries = Object.FindObjectOfType<HighScore>().entries;
         Assert.Equal(new[] { "Ana  1:35.50", "Ana  1:41.00", "Ana  2:00.00" }, entries.Select(e => e.GetComponentInChildren<Text>().text));
         Assert.All(entries, e => Assert.Equal("Ana", e.GetComponent<UserDetails>().username));
@@ -111,7 +111,7 @@ public class MenuPartsTests : GameTest
     {
         Saved(100);
         Launch();
-        Run("click HighScore", "wait 0.1");
+        Run("click HighScore");
         var highScore = Object.FindObjectOfType<HighScore>();
         Image avatar = highScore.entries[0].transform.Find("Avatar").GetComponent<Image>();
         string png = Path.Combine(save, "avatar.png");

@@ -11,7 +11,7 @@ public class MoreTests : GameTest
         Saved();
         Launch();
         AudioMaster first = AudioMaster.Instance;
-        string sounds = Run("click Mute", "click Profile", "click Exit", "wait 0.1");
+        string sounds = Run("click Mute", "click Profile", "click Exit");
         Assert.True(AudioMixer.Master.GetFloat("MasterVol", out float db) && db == -80);
         Assert.True(Active("MuteIcon"));
         Assert.Same(first, AudioMaster.Instance);

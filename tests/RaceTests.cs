@@ -82,6 +82,10 @@ public class RaceTests : GameTest
         drop.transform.position = Player.Find("FrontPad").transform.position;
         Run("click " + drop.name);
         Assert.Equal("Perfect", TextOf("FeedbackFront"));
+
+        Run("wait 200");
+        TapDrop(yellow: true);
+        Assert.Empty(Object.FindObjectsOfType<ItemDrop>());
     }
 
     [Fact]

@@ -206,6 +206,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+        public int handle { get; internal set; }
     }
 
     /// <summary>LoadScene takes effect at the end of the frame; every object not kept by DontDestroyOnLoad goes.</summary>
@@ -227,7 +228,7 @@ namespace UnityEngine.SceneManagement
             pending = null;
             foreach (GameObject go in PlayerLoop.objects.Where(o => o.transform.parent == null && !o.kept).ToList()) PlayerLoop.DestroyNow(go);
             Scene previous = active;
-            active = new Scene { name = sceneName };
+            active = new Scene { name = sceneName, handle = previous.handle + 1 };
             PlayerLoop.scenes[sceneName]();
             PlayerLoop.AwakeAll();
             activeSceneChanged?.Invoke(previous, active);
