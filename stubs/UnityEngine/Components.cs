@@ -74,7 +74,6 @@ namespace UnityEngine
     {
         public readonly string error;
         public readonly Texture2D texture;
-        public bool isDone => true;
 
         public WWW(string url)
         {

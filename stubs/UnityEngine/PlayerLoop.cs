@@ -108,7 +108,7 @@ namespace UnityEngine
         }
 
         /// <summary>As in Unity, an exception is logged and the frame goes on.</summary>
-        public static void Guard(Action action)
+        static void Guard(Action action)
         {
             try { action(); }
             catch (Exception e) { Debug.LogError(e); }
@@ -121,8 +121,8 @@ namespace UnityEngine
             Step(routine);
         }
 
-        /// <summary>Runs the routine to its next yield and sets when it goes on: null next frame,
-        /// WaitForSeconds after that much scaled time, a WWW once it is done.</summary>
+        /// <summary>Runs the routine to its next yield and sets when it goes on: WaitForSeconds after
+        /// that much scaled time, anything else (null, or a WWW, which is done at once) next frame.</summary>
         static void Step(Routine r)
         {
             bool more = false;
@@ -130,8 +130,7 @@ namespace UnityEngine
             if (!more) { routines.Remove(r); return; }
             int started = frame;
             float until = Time.time + ((r.steps.Current as WaitForSeconds)?.seconds ?? 0);
-            WWW www = r.steps.Current as WWW;
-            r.ready = () => frame > started && Time.time >= until - 1e-4f && (www == null || www.isDone);
+            r.ready = () => frame > started && Time.time >= until - 1e-4f;
         }
 
         internal static void DestroyNow(GameObject root)
