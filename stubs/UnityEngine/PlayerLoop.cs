@@ -64,7 +64,7 @@ namespace UnityEngine
             for (fixedTime += delta; fixedTime >= FixedStep - 1e-5f; fixedTime -= FixedStep)
             {
                 foreach (MonoBehaviour b in Behaviours()) if (Runs(b)) Send(b, "FixedUpdate");
-                foreach (Rigidbody2D body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody2D>().ToList())
+                foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
                     body.transform.position += (Vector3)(body.velocity * FixedStep);
             }
 
