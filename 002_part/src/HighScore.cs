@@ -53,6 +53,7 @@ public class HighScore : MonoBehaviour
         {
             Debug.LogError(www.error);
         }
+        www.Dispose();
     }
 
     public void MainMenu()

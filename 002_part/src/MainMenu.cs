@@ -150,8 +150,10 @@ public class MainMenu : MonoBehaviour
                     _pkgInfo.Dispose();
                     return true;
                 }
+                _pkgInfo.Dispose();
 
             }
+            installedAppList.Dispose();
             return false;
         }
         catch (Exception e)

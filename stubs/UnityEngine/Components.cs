@@ -70,7 +70,7 @@ namespace UnityEngine
 
     /// <summary>Reads file:// and http://localhost URLs for real, at once; anything else or a failure
     /// sets error. The texture has the picture's size when it is a PNG, else 8 x 8 as Unity gives.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public readonly string error;
         public readonly Texture2D texture;
@@ -93,6 +93,8 @@ namespace UnityEngine
         }
 
         static int BigEndian(byte[] b, int at) => b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3];
+
+        public void Dispose() { }
     }
 
     /// <summary>The device: a phone whose installed packages are a setting (none by default). In the
