@@ -1,5 +1,5 @@
 // Does the Unity player's part for the scenes: builds each scene's objects, components, references
-// and button wiring as its scene file would hold them for the scripts in 002_part/src. Art and sound
+// and button wiring as its scene file would hold them for the scripts in Game. Art and sound
 // are blank placeholders with names. UI places are screen pixels (1080 x 1920).
 using UnityEngine;
 using UnityEngine.Audio;
