@@ -126,31 +126,31 @@ public class MainMenu : MonoBehaviour
         try
         {
 
-            AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
             // The player class and activity are released once the package manager is obtained.
-            up.Dispose();
-            ca.Dispose();
+            unityPlayer.Dispose();
+            currentActivity.Dispose();
             // Flag 0 asks for basic package info only, which includes packageName.
             AndroidJavaObject installedAppList = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
-            int c = installedAppList.Call<int>("size");
+            int packageCount = installedAppList.Call<int>("size");
             packageManager.Dispose();
 
 
-            for (int i = 0; i < c; i++)
+            for (int i = 0; i < packageCount; i++)
             {
-                AndroidJavaObject _pkgInfo = installedAppList.Call<AndroidJavaObject>("get", i);
+                AndroidJavaObject packageInfo = installedAppList.Call<AndroidJavaObject>("get", i);
 
-                string p = _pkgInfo.Get<String>("packageName");
+                string packageName = packageInfo.Get<String>("packageName");
                 // Matches only when the names are equal.
-                if (p.CompareTo(package) == 0)
+                if (packageName.CompareTo(package) == 0)
                 {
                     installedAppList.Dispose();
-                    _pkgInfo.Dispose();
+                    packageInfo.Dispose();
                     return true;
                 }
-                _pkgInfo.Dispose();
+                packageInfo.Dispose();
 
             }
             installedAppList.Dispose();

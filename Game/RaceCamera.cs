@@ -25,7 +25,7 @@ public class RaceCamera : MonoBehaviour
     }
 
     public float raceLength {
-        get { return 2000; }
+        get { return RaceEventManager.RaceLength; }
     }
 
     Animator anim;
