@@ -89,9 +89,9 @@ public class ItemDrop : MonoBehaviour
     {
         if (rower.isRacing && !raceEventManager.isBoosting) {
             // The drop falls until it is fully below the bottom edge, then respawns above the top.
-            if (rectTransform.transform.position.y > 0 - rectTransform.rect.height)
+            if (rectTransform.position.y > 0 - rectTransform.rect.height)
             {
-                rectTransform.transform.Translate(Vector3.down * speed * Time.deltaTime);
+                rectTransform.Translate(Vector3.down * speed * Time.deltaTime);
                 image.transform.Rotate(new Vector3(0, 0, rotation) * Time.deltaTime);
             }
             else
@@ -109,7 +109,7 @@ public class ItemDrop : MonoBehaviour
     {
         image.enabled = true;
         float random = Random.Range(0f, 1f);
-        isBad = (random >= percentOfBeingYellow ? true : false);
+        isBad = random >= percentOfBeingYellow;
         if (isBad)
         {
             image.sprite = red;

@@ -23,7 +23,7 @@ public class MuteButton : MonoBehaviour
     void SendToMasterMixer()
     {
         // Flips the current state.
-        bool value = AudioMaster.Instance.isMute ? false : true;
+        bool value = !AudioMaster.Instance.isMute;
         Debug.Log("is mute? " + value);
         AudioMaster.Instance.Mute(value);
         SetIcon();

@@ -46,7 +46,7 @@ public class Rower : MonoBehaviour
         BoxCollider2D  boxCollider     = GetComponent<BoxCollider2D>();
         boxCollider.size = new Vector2(5.85f,0.2f);
         float colliderXScale = boxCollider.size.x;
-        frontOfBoatTransfrom = transform.Find("FrontOfBoat").transform;                                     //Gets the front of boat transform
+        frontOfBoatTransfrom = transform.Find("FrontOfBoat");                                               //Gets the front of boat transform
         frontOfBoatTransfrom.localPosition = new Vector2(colliderXScale / 2, 0);                            //Centers the rower into the middle of the boat
         frontOfBoatX = frontOfBoatTransfrom.position.x;                                                     //Gets the position of... The Front of Boat
         transform.position = new Vector2(transform.position.x - frontOfBoatX, transform.position.y); //Find out distance between the rowers X world position and the frotOfBoat and Add by that figure
